@@ -1,0 +1,12 @@
+namespace Camelot.Actions
+{
+    using UnityEngine;
+    using System;
+
+    internal interface IOptional
+    {
+        Type Get();
+    }
+
+    public enum Status { Ready, Running, Succeeded, Failed }
+}

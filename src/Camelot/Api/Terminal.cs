@@ -1,0 +1,7 @@
+namespace Camelot.Api
+{
+    using Entities;
+    using UnityEngine;
+
+    public delegate void Send(string format);
+}
