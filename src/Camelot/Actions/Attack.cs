@@ -62,18 +62,18 @@ namespace Camelot.Actions
             actions.Add(new UsingLocal(new Sequence(
                 // Dodge normally aligns so that the victim faops the character, but if no dodge, the character aligns himself to the victim
                 new Conditional(!dodge, () => new Sequence(
-                    new Face(victim, character),
+                    new FacePosition(victim, character),
                     new Align(character, victim)
                 )),
                 // It's very important to face the victim towards the character
                 // because if the victim face a differnet direction, the character does not do the swining animation
                 // because the victim runs away. Even if they are close enough to attack, adding the Face method ensures the animation is correct always
-                new Face(character, victim),
+                new FacePosition(character, victim),
                 new Parallel(
                      new PlaySound(male1 ? "ATTACK1" : "ATTACK2", character),
                      new AnimateWithEvent(character, Character.Animations.Attack,
                         new Conditional(dodge, () => new Parallel(
-                            new CreateEffect(victim, "Blood"),
+                            new Particle(victim, "Blood"),
                             new PlaySound(male2 ? "HIT1" : "HIT2", victim),
                             new Animate(victim, Character.Animations.Hit, CharacterAnimation.AnimationExitEvent.OnFinished)
                             ),

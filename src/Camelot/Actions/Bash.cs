@@ -48,7 +48,7 @@ namespace Camelot.Actions
             actions.Add(new WalkTo(character, victim));
             actions.Add(new UsingLocal(new Sequence(
                 new Align(character, victim),
-                new Face(character, victim),
+                new FacePosition(character, victim),
                 new Parallel(
                      new PlaySound(male ? "ATTACK1" : "ATTACK2", character),
                      new Animate(character, Character.Animations.Attack, CharacterAnimation.AnimationExitEvent.OnNoTransitionOrFullyFinished)

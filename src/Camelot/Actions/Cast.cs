@@ -55,7 +55,7 @@ namespace Camelot.Actions
                         new Sequence(
                             new DisableTargetInput(target),
                             new StopMovement(target),
-                            new Face(Arguments[0], target),
+                            new FacePosition(Arguments[0], target),
                             new AnimateWithEvent(Arguments[0], Character.Animations.Cast,
                                 new Sequence(
                                     new Projectile(Arguments[0], target, color),
