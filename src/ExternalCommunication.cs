@@ -115,6 +115,7 @@ class ExternalCommunication : Communication {
             // This must come after Start, because asynchronous reading cannot begin on a process
             // that has not started.
             subProcess.BeginOutputReadLine();
+            subProcess.BeginErrorReadLine();
     }
 
     void OnOutputDataReceived (object sender, DataReceivedEventArgs e) {
