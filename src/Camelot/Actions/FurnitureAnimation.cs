@@ -37,7 +37,10 @@ namespace Camelot.Actions
                     furniture.Close(Succeed);
                 }
             }
-            Succeed();
+            else
+            {
+                Succeed();
+            }
         }
 
         protected override void OnStop()
