@@ -33,17 +33,21 @@ public static class ExampleScene
         var furniture = chest.AddComponent<Furniture>();
         furniture.RequiresAgentToClose = true;
         furniture.agentCloseAnimation = Animations.Attack;
+        furniture.DefaultPosition = Child(chest.transform, "Front", new Vector3(0f, 0f, -1.5f));
 
         var chair = Child(tavern, "Chair", new Vector3(-6f, 0f, 6f));
-        chair.gameObject.AddComponent<Seat>();
+        chair.gameObject.AddComponent<Seat>().DefaultPosition = Child(chair, "Front", new Vector3(0f, 0f, -1f));
         Child(chair, "Seat", Vector3.zero).gameObject.AddComponent<SeatPosition>();
 
         var table = Child(tavern, "Table", new Vector3(0f, 0f, -6f));
-        table.gameObject.AddComponent<Surface>();
+        table.gameObject.AddComponent<Surface>().DefaultPosition = Child(table, "Front", new Vector3(0f, 0f, 2.5f));
         var top = Child(table, "Top", new Vector3(0f, 1f, 0f)).gameObject.AddComponent<SurfacePosition>();
-        top.groundLevelPositions = new[] { Child(table, "North", new Vector3(0f, 0f, 1.5f)), Child(table, "South", new Vector3(0f, 0f, -1.5f)) };
+        var north = Child(table, "North", new Vector3(0f, 0f, 1.5f));
+        north.localRotation = Quaternion.Euler(0f, 180f, 0f);
+        top.groundLevelPositions = new[] { north, Child(table, "South", new Vector3(0f, 0f, -1.5f)) };
         var apple = Child(top.transform, "Apple", Vector3.zero).gameObject;
         top.Occupy(apple.AddComponent<Item>());
+        apple.GetComponent<Item>().DefaultPosition = top.groundLevelPositions[0];
         apple.AddComponent<Interactable>();
 
         Set(new GameObject("SFX").AddComponent<SFX>(), "list", new[] { "ATTACK1", "ATTACK2", "HIT1", "HIT2" }.Select(z => new AudioClip(z, 0.5f)).ToList());

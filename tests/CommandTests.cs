@@ -139,6 +139,10 @@ public class CommandTests
         Assert.Equal(bob.CurrentPlace.Spawn.position, bob.transform.position);
         Assert.Equal(new[] { "succeeded Positioning(Apple)" }, Game.Send("start Positioning(Apple)"));
         Assert.True(apple.GetComponent<Item>().IsInLimbo);
+        var chest = Game.Find("Chest").GetComponent<Furniture>();
+        Assert.Equal(new[] { "succeeded Positioning(Bob, Chest)" }, Game.Send("start Positioning(Bob, Chest)"));
+        Assert.Equal("Tavern", bob.CurrentPlace.name);
+        Assert.Equal(chest.DefaultPosition.position, bob.transform.position);
     }
 
     [Fact]
@@ -150,6 +154,7 @@ public class CommandTests
         var distance = Vector3.Distance(bob.transform.position, table.position);
         Assert.Equal(new[] { "succeeded Align(Bob, Table)" }, Game.Send("start Align(Bob, Table)"));
         Assert.True(Vector3.Distance(bob.transform.position, table.position) < distance - 1f);
+        Assert.Equal(new[] { "succeeded Align(Bob, Apple)" }, Game.Send("start Align(Bob, Apple)"));
     }
 
     [Fact]
