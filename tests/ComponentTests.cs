@@ -98,7 +98,7 @@ public class ComponentTests
             Game.Start();
             var manager = UnityEngine.Object.FindObjectOfType<ExperienceManager>();
             var deadline = DateTime.Now.AddSeconds(20);
-            while (!manager.Finished && DateTime.Now < deadline)
+            while (!(log.ToString().Contains("Error: heard succeeded Clap(Bob)") && log.ToString().Contains("interrupted")) && DateTime.Now < deadline)
             {
                 Game.Run(1);
                 Thread.Sleep(1);
