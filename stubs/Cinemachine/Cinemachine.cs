@@ -7,7 +7,6 @@ namespace Cinemachine
     public interface ICinemachineCamera
     {
         string Name { get; }
-        int Priority { get; }
     }
 
     public class CinemachineVirtualCamera : MonoBehaviour, ICinemachineCamera
@@ -20,15 +19,11 @@ namespace Cinemachine
 
     public class CinemachineBlend
     {
-        public CinemachineBlend(ICinemachineCamera camA, ICinemachineCamera camB, float duration)
+        public CinemachineBlend(float duration)
         {
-            CamA = camA;
-            CamB = camB;
             Duration = duration;
         }
 
-        public ICinemachineCamera CamA { get; set; }
-        public ICinemachineCamera CamB { get; set; }
         public float Duration { get; set; }
         public float TimeInBlend { get; set; }
     }
@@ -73,7 +68,7 @@ namespace Cinemachine
             }
             else
             {
-                ActiveBlend = new CinemachineBlend(previous, live, BlendTime);
+                ActiveBlend = new CinemachineBlend(BlendTime);
                 CameraActivatedEvent.Invoke(live, previous);
             }
         }

@@ -10,12 +10,6 @@ namespace UnityEngine.AI
         public bool isStopped { get; set; }
         public bool hasPath { get; private set; }
 
-        public Vector3 destination
-        {
-            get { return target; }
-            set { SetDestination(value); }
-        }
-
         public float remainingDistance => hasPath ? Vector3.Distance(transform.position, target) : 0f;
 
         public bool SetDestination(Vector3 target)

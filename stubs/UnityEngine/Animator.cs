@@ -7,25 +7,18 @@ namespace UnityEngine
 {
     public struct AnimatorStateInfo
     {
-        private readonly float time;
-
-        internal AnimatorStateInfo(string name, string tag, float length, float time)
+        internal AnimatorStateInfo(string name, string tag, float length)
         {
-            fullPathHash = shortNameHash = Animator.StringToHash(name);
+            fullPathHash = Animator.StringToHash(name);
             tagHash = Animator.StringToHash(tag);
             this.length = length;
-            this.time = time;
         }
 
         public int fullPathHash { get; }
-        public int shortNameHash { get; }
         public int tagHash { get; }
         public float length { get; }
 
-        public float normalizedTime => length > 0f ? time / length : 1f;
-
         public bool IsName(string name) => Animator.StringToHash(name) == fullPathHash;
-        public bool IsTag(string tag) => Animator.StringToHash(tag) == tagHash;
     }
 
     public class Animator : Behaviour
@@ -88,10 +81,8 @@ namespace UnityEngine
         public void SetFloat(string name, float value) => floats[name] = value;
         public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0f;
         public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
 
         public void SetIKPositionWeight(AvatarIKGoal goal, float value) => ikWeights[(int)goal] = value;
-        public float GetIKPositionWeight(AvatarIKGoal goal) => ikWeights[(int)goal];
         public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition) => ikPositions[(int)goal] = goalPosition;
         public Vector3 GetIKPosition(AvatarIKGoal goal) => ikPositions[(int)goal];
         public void SetLookAtWeight(float weight, float bodyWeight, float headWeight, float eyesWeight, float clampWeight) => LookAtWeight = weight;
@@ -99,9 +90,9 @@ namespace UnityEngine
 
         public bool IsInTransition(int layerIndex) => inTransition;
 
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => current == null ? default : Info(current, stateTime);
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => current == null ? default : Info(current);
 
-        private static AnimatorStateInfo Info(State s, float time) => new AnimatorStateInfo(s.Name, s.Tag, s.Length, time);
+        private static AnimatorStateInfo Info(State s) => new AnimatorStateInfo(s.Name, s.Tag, s.Length);
 
         public void Play(string stateName)
         {
@@ -114,7 +105,7 @@ namespace UnityEngine
             inTransition = false;
             if (current != null)
             {
-                Notify(current, stateTime, (b, i) => b.OnStateExit(this, i, 0));
+                Notify(current, (b, i) => b.OnStateExit(this, i, 0));
             }
             Enter(s);
         }
@@ -123,16 +114,16 @@ namespace UnityEngine
         {
             current = s;
             stateTime = 0f;
-            Notify(s, 0f, (b, i) => b.OnStateEnter(this, i, 0));
+            Notify(s, (b, i) => b.OnStateEnter(this, i, 0));
         }
 
-        private void Notify(State s, float time, Action<StateMachineBehaviour, AnimatorStateInfo> call)
+        private void Notify(State s, Action<StateMachineBehaviour, AnimatorStateInfo> call)
         {
             foreach (StateMachineBehaviour b in s.Behaviours)
             {
                 try
                 {
-                    call(b, Info(s, time));
+                    call(b, Info(s));
                 }
                 catch (Exception e)
                 {
@@ -153,7 +144,7 @@ namespace UnityEngine
                 if (inTransition && (transitionTime += Time.deltaTime) >= TransitionDuration - 1e-5f)
                 {
                     inTransition = false;
-                    Notify(current, stateTime, (b, i) => b.OnStateExit(this, i, 0));
+                    Notify(current, (b, i) => b.OnStateExit(this, i, 0));
                     Enter(target);
                 }
                 else if (!inTransition && current.Next != null && stateTime >= current.Length - 1e-5f)
@@ -167,10 +158,10 @@ namespace UnityEngine
                         current.Next = null;
                     }
                 }
-                Notify(current, stateTime, (b, i) => b.OnStateUpdate(this, i, 0));
+                Notify(current, (b, i) => b.OnStateUpdate(this, i, 0));
                 if (inTransition)
                 {
-                    Notify(target, transitionTime, (b, i) => b.OnStateUpdate(this, i, 0));
+                    Notify(target, (b, i) => b.OnStateUpdate(this, i, 0));
                 }
             }
             foreach (Component c in gameObject.components.ToArray())

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
-
     public delegate void UnityAction<T0>(T0 arg0);
 
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
@@ -17,11 +15,6 @@ namespace UnityEngine.Events
         public void AddListener(TAction call) => listeners.Add(call);
         public void RemoveListener(TAction call) => listeners.Remove(call);
         protected TAction[] Snapshot() => listeners.ToArray();
-    }
-
-    public class UnityEvent : UnityEventBase<UnityAction>
-    {
-        public void Invoke() => Array.ForEach(Snapshot(), call => call());
     }
 
     public class UnityEvent<T0> : UnityEventBase<UnityAction<T0>>

@@ -24,8 +24,6 @@ namespace UnityEngine
         }
 
         public static Color red => new Color(1f, 0f, 0f);
-        public static Color green => new Color(0f, 1f, 0f);
-        public static Color blue => new Color(0f, 0f, 1f);
         public static Color white => new Color(1f, 1f, 1f);
         public static Color black => new Color(0f, 0f, 0f);
 
@@ -105,10 +103,6 @@ namespace UnityEngine
         public float value;
         public float inTangent;
         public float outTangent;
-
-        public Keyframe(float time, float value) : this(time, value, 0f, 0f)
-        {
-        }
 
         public Keyframe(float time, float value, float inTangent, float outTangent)
         {

@@ -143,10 +143,6 @@ namespace UnityEngine
         internal static readonly List<GameObject> all = new List<GameObject>();
         internal readonly List<Component> components = new List<Component>();
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, true)
         {
         }
@@ -167,8 +163,6 @@ namespace UnityEngine
         public bool activeSelf { get; internal set; } = true;
 
         public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-
-        public void SetActive(bool value) => activeSelf = value;
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
@@ -237,7 +231,6 @@ namespace UnityEngine
         public override string name
         {
             get => owner.name;
-            set => owner.name = value;
         }
 
         internal virtual void OnCloned()
@@ -245,10 +238,8 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => owner.GetComponent<T>();
-        public Component GetComponent(Type type) => owner.GetComponent(type);
         public T[] GetComponents<T>() => owner.GetComponents<T>();
         public T GetComponentInParent<T>() => owner.GetComponentInParent<T>();
-        public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>();
     }
 

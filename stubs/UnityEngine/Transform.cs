@@ -44,13 +44,11 @@ namespace UnityEngine
         public Vector3 eulerAngles
         {
             get => rotation.eulerAngles;
-            set => rotation = Quaternion.Euler(value.x, value.y, value.z);
         }
 
         public Transform parent
         {
             get => parentTransform;
-            set => SetParent(value, true);
         }
 
         public void SetParent(Transform parent) => SetParent(parent, true);

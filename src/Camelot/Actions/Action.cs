@@ -40,13 +40,8 @@ namespace Camelot.Actions
     /// </summary>
     public class ActionArgumentException : Exception
     {
-        public Action Action { get; }
-        public string Argument { get; }
-
         public ActionArgumentException(Action action, string message, string argument = null) : base(message)
         {
-            Action = action;
-            Argument = argument;
         }
     }
 
