@@ -40,8 +40,6 @@ namespace UnityEngine
         private float transitionTime;
         private bool inTransition;
         private Dictionary<string, float> floats = new Dictionary<string, float>();
-        private Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        private float[] ikWeights = new float[4];
         private Vector3[] ikPositions = new Vector3[4];
 
         public bool applyRootMotion { get; set; }
@@ -57,8 +55,6 @@ namespace UnityEngine
             base.OnCloned();
             states = new List<State>(states);
             floats = new Dictionary<string, float>(floats);
-            bools = new Dictionary<string, bool>(bools);
-            ikWeights = (float[])ikWeights.Clone();
             ikPositions = (Vector3[])ikPositions.Clone();
         }
 
@@ -80,9 +76,15 @@ namespace UnityEngine
 
         public void SetFloat(string name, float value) => floats[name] = value;
         public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0f;
-        public void SetBool(string name, bool value) => bools[name] = value;
+        /// <summary>Stand-in only: no state of this stand-in reads bools, so the value is not kept.</summary>
+        public void SetBool(string name, bool value)
+        {
+        }
 
-        public void SetIKPositionWeight(AvatarIKGoal goal, float value) => ikWeights[(int)goal] = value;
+        /// <summary>Stand-in only: IK goals are not blended, so the weight is not kept.</summary>
+        public void SetIKPositionWeight(AvatarIKGoal goal, float value)
+        {
+        }
         public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition) => ikPositions[(int)goal] = goalPosition;
         public Vector3 GetIKPosition(AvatarIKGoal goal) => ikPositions[(int)goal];
         public void SetLookAtWeight(float weight, float bodyWeight, float headWeight, float eyesWeight, float clampWeight) => LookAtWeight = weight;
