@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Camelot;
 using Camelot.Controls;
@@ -49,25 +50,26 @@ public class CommandTests
     }
 
     [Fact]
-    public void AttackWalksToTheVictimAndHitsIt()
+    public void AttackWalksToTheVictimWhoDodges()
     {
         Assert.Equal(new[] { "succeeded Attack(Bob, Alice)" }, Game.Send("start Attack(Bob, Alice)"));
         Assert.InRange(Vector3.Distance(bob.transform.position, alice.transform.position), 0.9f, 1.1f);
         Assert.True(Faces(bob.transform, alice.transform));
         Assert.True(Game.Saw("Bob", "Attack") && Game.Saw("Bob", "ATTACK2"));
-        Assert.True(Game.Saw("Alice", "Hit") && Game.Saw("Alice", "HIT1"));
-        Assert.NotNull(alice.EffectPosition.Find("Blood"));
+        Assert.True(Game.Saw("Alice", "Dodge") && !Game.Saw("Alice", "Hit"));
+        Assert.Null(alice.EffectPosition.Find("Blood"));
     }
 
     [Fact]
-    public void AttackWithoutHitIsDodgedAndNeedsAnotherVictimInThePlace()
+    public void AttackWithoutDodgeHitsAndNeedsAnotherVictimInThePlace()
     {
         Assert.Equal(new[]
         {
             "failed Attack(Bob, Bob): Target must not be the same entity",
             "succeeded Attack(Alice, Bob, false)",
         }, Game.Send("start Attack(Bob, Bob)", "start Attack(Alice, Bob, false)"));
-        Assert.True(Game.Saw("Bob", "Dodge") && !Game.Saw("Bob", "Hit"));
+        Assert.True(Game.Saw("Bob", "Hit") && Game.Saw("Bob", "HIT2") && !Game.Saw("Bob", "Dodge"));
+        Assert.NotNull(bob.EffectPosition.Find("Blood"));
         Assert.Equal(new[] { "failed Attack(Bob, Carl): Target must be in the same place as the character" }, Game.Send("start Attack(Bob, Carl)"));
     }
 
@@ -155,6 +157,8 @@ public class CommandTests
         Assert.Equal(new[] { "succeeded Align(Bob, Table)" }, Game.Send("start Align(Bob, Table)"));
         Assert.True(Vector3.Distance(bob.transform.position, table.position) < distance - 1f);
         Assert.Equal(new[] { "succeeded Align(Bob, Apple)" }, Game.Send("start Align(Bob, Apple)"));
+        Game.Find("Bar").AddComponent<Interactable>().arrows = new List<Arrow>();
+        Assert.Equal(new[] { "succeeded Align(Bob, Bar)" }, Game.Send("start Align(Bob, Bar)"));
     }
 
     [Fact]
@@ -243,6 +247,7 @@ public class CommandTests
     [Fact]
     public void ParticleLastsFourSeconds()
     {
+        Assert.Equal(new[] { "failed Particle(Bob): Failed to parse action: Particle(Bob)" }, Game.Send("start Particle(Bob)"));
         Assert.Equal(new[] { "succeeded Particle(Bob, Blood)" }, Game.Send("start Particle(Bob, Blood)"));
         var blood = bob.EffectPosition.Find("Blood");
         Game.Run(230);

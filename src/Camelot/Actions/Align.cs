@@ -56,6 +56,8 @@ namespace Camelot.Actions
                     targetPosition = target.Interactable ().Arrow (character.transform);
                 else if (target.Entity ())
                     targetPosition = target.Entity ().DefaultPosition;
+                else
+                    targetPosition = target;
             }
             else
             {
@@ -107,7 +109,7 @@ namespace Camelot.Actions
             if(distance > maxDistance)
                 return 1f;
 
-            return Math.Min(1f, (maxDistance - distance) / (maxDistance - minDistance));
+            return Math.Min(1f, (distance - minDistance) / (maxDistance - minDistance));
         }
     }
 }

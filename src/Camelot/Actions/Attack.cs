@@ -72,7 +72,7 @@ namespace Camelot.Actions
                 new Parallel(
                      new PlaySound(male1 ? "ATTACK1" : "ATTACK2", character),
                      new AnimateWithEvent(character, Character.Animations.Attack,
-                        new Conditional(dodge, () => new Parallel(
+                        new Conditional(!dodge, () => new Parallel(
                             new Particle(victim, "Blood"),
                             new PlaySound(male2 ? "HIT1" : "HIT2", victim),
                             new Animate(victim, Character.Animations.Hit, CharacterAnimation.AnimationExitEvent.OnFinished)

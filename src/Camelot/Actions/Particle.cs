@@ -6,7 +6,7 @@ namespace Camelot.Actions
     public class Particle : Subaction
     {
         public override string Name => "Particle";
-        public override int ArgumentCount => 1;
+        public override int ArgumentCount => 2;
         string particleName;
         GameObject target;
 
