@@ -144,5 +144,6 @@ namespace UnityEngine
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
         public static float Clamp01(float value) => Clamp(value, 0f, 1f);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Mathf.Clamp01(t);
+        public static float DeltaAngle(float current, float target) => ((target - current) % 360f + 540f) % 360f - 180f;
     }
 }

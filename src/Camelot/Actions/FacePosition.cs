@@ -54,16 +54,16 @@ namespace Camelot.Actions
                     character.transform.rotation = Quaternion.Lerp(character.transform.rotation, to_rotation, step);
                     character.transform.rotation = new Quaternion(0f, character.transform.rotation.y, 0f, character.transform.rotation.w);
 
-                    if (character.transform.eulerAngles.y == eulerY || Mathf.Abs(to_rotation.eulerAngles.y - character.transform.eulerAngles.y) < 1f)
+                    if (character.transform.eulerAngles.y == eulerY || Mathf.Abs(Mathf.DeltaAngle(character.transform.eulerAngles.y, to_rotation.eulerAngles.y)) < 1f)
                     {
                         character.animation.Turn(true, false);
                         character.animation.Turn(false, false);
                         Succeed();
                         return;
                     }
-                    else if (stopCounter > 2 && Mathf.Abs(to_rotation.eulerAngles.y - character.transform.eulerAngles.y) > 3f)
+                    else if (stopCounter > 2 && Mathf.Abs(Mathf.DeltaAngle(character.transform.eulerAngles.y, to_rotation.eulerAngles.y)) > 3f)
                     {
-                        if (character.transform.eulerAngles.y < eulerY)
+                        if (Mathf.DeltaAngle(eulerY, character.transform.eulerAngles.y) < 0f)
                         {
                             if (!animateOnce)
                             {
@@ -71,7 +71,7 @@ namespace Camelot.Actions
                                 character.animation.Turn(true, true);
                             }
                         }
-                        else if(character.transform.eulerAngles.y > eulerY)
+                        else if(Mathf.DeltaAngle(eulerY, character.transform.eulerAngles.y) > 0f)
                         {
                             if (!animateOnce)
                             {

@@ -71,8 +71,7 @@ namespace Camelot.Actions
                         GameObject go = Place.Find(item);
                         if (!go)
                         {
-                            locking = false;
-                            return true;
+                            continue;
                         }
                         if(go.Character() || go.Item() || go.Furniture())
                         {

@@ -140,7 +140,11 @@ namespace Camelot.Actions
 
         protected override void OnStop()
         {
-            // Stop all previous subactions in reverse order
+            // Stop the running subaction, then all previous subactions in reverse order
+            if (actions != null && currentActionIndex < actions.Count && actions[currentActionIndex].Status == Status.Running)
+            {
+                actions[currentActionIndex].Stop();
+            }
             for (int i = currentActionIndex - 1; i >= 0; i--)
             {
                 actions[i].Stop();

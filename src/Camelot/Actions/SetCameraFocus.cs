@@ -26,6 +26,8 @@ namespace Camelot.Actions
 
         private bool canSucceed;
 
+        private System.Action subscriber;
+
         /// <summary>
         /// The name of the action.
         /// </summary>
@@ -64,7 +66,7 @@ namespace Camelot.Actions
         protected override void OnStart()
         {
             CameraControl.mostRecentTransition = this;
-            CameraControl.Subscribe += delegate
+            CameraControl.Subscribe += subscriber = delegate
             {
                 if(Status == Status.Running) { Succeed(); }
             };
@@ -100,7 +102,7 @@ namespace Camelot.Actions
         {
             CameraControl.OnCut().RemoveListener(Cut);
             CameraControl.OnBlend().RemoveListener(Blend);
-            CameraControl.Subscribe -= Succeed;
+            CameraControl.Subscribe -= subscriber;
             if(CameraControl.mostRecentTransition == this) { CameraControl.mostRecentTransition = null; }
         }
 
@@ -108,6 +110,7 @@ namespace Camelot.Actions
         {
             CameraControl.OnCut().RemoveListener(Cut);
             CameraControl.OnBlend().RemoveListener(Blend);
+            CameraControl.Subscribe -= subscriber;
             CameraControl.StopTransition();
         }
     }

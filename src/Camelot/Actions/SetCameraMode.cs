@@ -17,6 +17,8 @@ namespace Camelot.Actions
 
         private bool canSucceed;
 
+        private System.Action subscriber;
+
         /// <summary>
         /// The name of the action.
         /// </summary>
@@ -46,7 +48,7 @@ namespace Camelot.Actions
         protected override void OnStart()
         {
             CameraControl.mostRecentTransition = this;
-            CameraControl.Subscribe += delegate
+            CameraControl.Subscribe += subscriber = delegate
             {
                 if(Status == Status.Running) { Succeed(); }
             };
@@ -83,7 +85,7 @@ namespace Camelot.Actions
         {
             CameraControl.OnCut().RemoveListener(Cut);
             CameraControl.OnBlend().RemoveListener(Blend);
-            CameraControl.Subscribe -= Succeed;
+            CameraControl.Subscribe -= subscriber;
             if(CameraControl.mostRecentTransition == this) { CameraControl.mostRecentTransition = null; }
         }
 
@@ -91,6 +93,7 @@ namespace Camelot.Actions
         {
             CameraControl.OnCut().RemoveListener(Cut);
             CameraControl.OnBlend().RemoveListener(Blend);
+            CameraControl.Subscribe -= subscriber;
             CameraControl.StopTransition();
         }
     }
