@@ -53,8 +53,8 @@ namespace Camelot.Actions
                     dodge = false; // No dodge animation is set to play during the attack
                 }
             }
-            Transform male1 = Place.Find(character).transform.Find("Female", true);
-            Transform male2 = Place.Find(victim).transform.Find("Female", true);
+            Transform characterFemale = Place.Find(character).transform.Find("Female", true);
+            Transform victimFemale = Place.Find(victim).transform.Find("Female", true);
             List<Action> actions = new List<Action>();
             actions.Add(new DisableTargetInput(character));
             actions.Add(new DisableTargetInput(victim));
@@ -70,11 +70,11 @@ namespace Camelot.Actions
                 // because the victim runs away. Even if they are close enough to attack, adding the Face method ensures the animation is correct always
                 new FacePosition(character, victim),
                 new Parallel(
-                     new PlaySound(male1 ? "ATTACK1" : "ATTACK2", character),
+                     new PlaySound(characterFemale ? "ATTACK1" : "ATTACK2", character),
                      new AnimateWithEvent(character, Character.Animations.Attack,
                         new Conditional(!dodge, () => new Parallel(
                             new Particle(victim, "Blood"),
-                            new PlaySound(male2 ? "HIT1" : "HIT2", victim),
+                            new PlaySound(victimFemale ? "HIT1" : "HIT2", victim),
                             new Animate(victim, Character.Animations.Hit, CharacterAnimation.AnimationExitEvent.OnFinished)
                             ),
                             () => new Animate(victim, Character.Animations.Dodge, CharacterAnimation.AnimationExitEvent.OnNoTransitionOrFullyFinished))

@@ -42,7 +42,7 @@ namespace Camelot.Actions
         {
             string character = Arguments[0];
             string victim = Arguments[1];
-            Transform male = Place.Find(Arguments[0]).transform.Find("Female", true);
+            Transform female = Place.Find(Arguments[0]).transform.Find("Female", true);
             List<Action> actions = new List<Action>();
             actions.Add(new DisableTargetInput(character));
             actions.Add(new WalkTo(character, victim));
@@ -50,7 +50,7 @@ namespace Camelot.Actions
                 new Align(character, victim),
                 new FacePosition(character, victim),
                 new Parallel(
-                     new PlaySound(male ? "ATTACK1" : "ATTACK2", character),
+                     new PlaySound(female ? "ATTACK1" : "ATTACK2", character),
                      new Animate(character, Character.Animations.Attack, CharacterAnimation.AnimationExitEvent.OnNoTransitionOrFullyFinished)
                 )
             ), character, victim));

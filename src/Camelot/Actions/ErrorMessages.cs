@@ -67,7 +67,7 @@ namespace Camelot.Actions
         {
             return $"Failed to parse action: {actionString}";
         }
-        internal static string animationTimeOut2 = "The furniture failed to open or close for an unkown reason";
+        internal static string furnitureTimeOut = "The furniture failed to open or close for an unkown reason";
         internal static string RequiresFloats = "This action requires arguments of type float";
     }
 }

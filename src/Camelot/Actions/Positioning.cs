@@ -40,7 +40,7 @@ namespace Camelot.Actions
 
             SetOrigin();
 
-            var destination = SetDestination();
+            var destination = FindDestination();
             
             positioning = new PositionObject(target, destination, hand);
 
@@ -54,7 +54,7 @@ namespace Camelot.Actions
             Succeed();
         }
 
-        private GameObject SetDestination()
+        private GameObject FindDestination()
         {
             GameObject destination = null;
 

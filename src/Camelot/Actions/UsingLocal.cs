@@ -26,13 +26,13 @@ namespace Camelot.Actions
 		{
 			foreach (var name in objectsToLock)
 			{
-				var co = Place.Find(name)?.Character();
+				var character = Place.Find(name)?.Character();
 
-				if (co != null)
+				if (character != null)
 				{
 					if (place != null)
 					{
-						if (place != co.CurrentPlace)
+						if (place != character.CurrentPlace)
 						{
 							Error("Target must be in the same place as the character");
 							break;
@@ -40,7 +40,7 @@ namespace Camelot.Actions
 					}
 					else
 					{
-						place = co.CurrentPlace;
+						place = character.CurrentPlace;
 					}
 				}
 			}

@@ -14,11 +14,11 @@ namespace Camelot.Entities
         private bool rightHand;
         private GameObject random;
 
-        public PositionObject(GameObject c, GameObject t, string hand = "left", int i = -1)
+        public PositionObject(GameObject target, GameObject position, string hand = "left", int positionIndex = -1)
         {
-            this.target = c;
-            this.position = t;
-            this.positionIndex = i;
+            this.target = target;
+            this.position = position;
+            this.positionIndex = positionIndex;
             this.rightHand = (hand == "left") ? false : true;
         }
 
@@ -100,10 +100,10 @@ namespace Camelot.Entities
             }
             else
             {
-                Character controller = this.target.Character();
-                if (controller)
+                Character character = this.target.Character();
+                if (character)
                 {
-                    controller.StandUp();
+                    character.StandUp();
                 }
 
                 target.transform.position = p.transform.position;
