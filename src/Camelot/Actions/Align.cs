@@ -26,7 +26,7 @@ namespace Camelot.Actions
             var item = target.gameObject.Item ();
             if (item && item.Surface == null)
             {
-                throw new ActionArgumentException(this, "Item must be already placed on a surface", args[1]);
+                throw new ActionArgumentException(this, ErrorMessages.itemNotOnSurface, args[1]);
             }
         }
 

@@ -45,7 +45,7 @@ namespace Camelot.Actions
             {
                 if (timeout > 0f && timedOut < Time.time)
                 {
-                    Fail("Action timed out! Possible reasons maybe that the character is sitting, sleeping, or kneeling that prevent them from performing other actions");
+                    Fail(ErrorMessages.animationTimeOut);
                     return;
                 }
             }

@@ -34,7 +34,7 @@ namespace Camelot.Actions
             }
             else
             {
-                Fail("The chair is already occupied by another entity");
+                Fail(ErrorMessages.chairOccupied);
             }
         }
     }

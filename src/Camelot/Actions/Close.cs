@@ -31,7 +31,7 @@ namespace Camelot.Actions
             if (furniture.HasAnimation)
             {
                 var duration = furniture.Close(null);
-                timeOut = Time.time + (float)duration;
+                timeOut = Time.time + duration;
             }
             else {
                 Succeed();

@@ -21,7 +21,7 @@ namespace Camelot.Actions
             if(furniture.HasAnimation)
             {
                 var duration = furniture.Open(Succeed);
-                timeOut = Time.time + (float)duration;
+                timeOut = Time.time + duration;
             }
             else
             {

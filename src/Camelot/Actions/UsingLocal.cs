@@ -34,7 +34,7 @@ namespace Camelot.Actions
 					{
 						if (place != character.CurrentPlace)
 						{
-							Error("Target must be in the same place as the character");
+							Error(ErrorMessages.targetNotInPlace);
 							break;
 						}
 					}

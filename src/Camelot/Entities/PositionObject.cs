@@ -19,7 +19,7 @@ namespace Camelot.Entities
             this.target = target;
             this.position = position;
             this.positionIndex = positionIndex;
-            this.rightHand = (hand == "left") ? false : true;
+            this.rightHand = hand != "left";
         }
 
         public void Handle()
@@ -91,8 +91,7 @@ namespace Camelot.Entities
 
         private void Teleport(GameObject location, GameObject position = null)
         {
-            Transform p = null;
-            p = this.FindPosition(location, ref position);
+            Transform p = this.FindPosition(location, ref position);
 
             if (!p)
             {
